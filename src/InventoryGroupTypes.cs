@@ -1,0 +1,8 @@
+public enum InventoryGroupTypes
+{
+	PrimaryWeapons,
+	PowerWeapons,
+	Gear,
+	Powerups,
+	Bank
+}
