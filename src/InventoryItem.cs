@@ -161,5 +161,10 @@ public class InventoryItem
 	{
 		this.priceStr = priceStr;
 	}
+	
+	public override string ToString()
+	{
+		return type.ToString();
+	}
 #endregion
 }

@@ -32,6 +32,8 @@ public static class SaveData
 	// The UTC time a gear rental ends.
 	public static DateTime GetRentalExpiry(InventoryItemTypes type) { return new DateTime(long.Parse(PlayerPrefs.GetString(type + "-RentalExpiry", "0")), DateTimeKind.Utc); }
 	public static void SetRentalExpiry(InventoryItemTypes type, DateTime expiry) { PlayerPrefs.SetString(type + "-RentalExpiry", expiry.Ticks.ToString()); }
+	
+	public static void SetWeaponUnlocked(string weaponName) { PlayerPrefs.SetInt(weaponName + "-Unlocked", 1); }
 #endregion
 	
 	public static void ForceSaveToDisk()
