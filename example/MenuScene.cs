@@ -14,6 +14,8 @@ public static partial class MenuScene
 			menu = Add<PrimaryMenu>("PrimaryMenu", null, 0, 0);
 			menu.rankCurrencyDisplay = BuildHud(menu.transform);
 			BuildDecorations(menu.transform);
+			BuildBank(menu.transform);
+			BuildDialogSystem(menu.transform);
 		});
 		return menu;
 	}

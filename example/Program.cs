@@ -13,6 +13,10 @@ public static class Program
 		RuntimePlatform platform = args.Length > 0 ? Enum.Parse<RuntimePlatform>(args[0], true) : RuntimePlatform.Android;
 		Host.SetDevice(platform, args.Length > 1 ? int.Parse(args[1]) : 4, args.Length > 2 ? int.Parse(args[2]) : 2048);
 
+		// The store's prices, as the billing store would give them.
+		GoogleIAB.catalogue[IAPManager.IAP_PREFIX + "BondsSmall"] = "$0.99";
+		GoogleIAB.catalogue[IAPManager.IAP_PREFIX + "BondsMedium"] = "$4.99";
+		GoogleIAB.catalogue[IAPManager.IAP_PREFIX + "BondsLarge"] = "$9.99";
 		GlobalStorage.Instance.Empty();
 		MenuScene.Build();
 		Host.Step();
