@@ -14,6 +14,7 @@ public static partial class MenuScene
 			menu = Add<PrimaryMenu>("PrimaryMenu", null, 0, 0);
 			menu.rankCurrencyDisplay = BuildHud(menu.transform);
 			BuildDecorations(menu.transform);
+			statsPage = BuildStatsPage(menu.transform, menu.rankCurrencyDisplay);
 		});
 		return menu;
 	}
@@ -44,12 +45,6 @@ public static partial class MenuScene
 		HideAllChildrenOnLowEndPlatforms props = Add<HideAllChildrenOnLowEndPlatforms>("Props", decorations.transform, 20, 0);
 		Add<Renderer>("Crate", props.transform, 0, 0);
 		Add<Renderer>("Barrel", props.transform, 5, 0);
-	}
-
-	// Commands beside click and wait; false when the command is not known.
-	public static bool Command(string[] words)
-	{
-		return false;
 	}
 
 #region helpers

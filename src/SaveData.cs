@@ -23,6 +23,19 @@ public static class SaveData
 	public static void SetRankPointTowardsNextRank(int points) { PlayerPrefs.SetInt("RankPointTowardsNextRank", points); }
 #endregion
 	
+#region outings
+	public static int GetOutingTotalNutsRecord() { return PlayerPrefs.GetInt("OutingTotalNutsRecord"); }
+	public static void SetOutingTotalNutsRecord(int nuts) { PlayerPrefs.SetInt("OutingTotalNutsRecord", nuts); }
+	public static int GetOutingHighestLevelRecord() { return PlayerPrefs.GetInt("OutingHighestLevelRecord"); }
+	public static void SetOutingHighestLevelRecord(int level) { PlayerPrefs.SetInt("OutingHighestLevelRecord", level); }
+	public static int GetPlaythroughCount() { return PlayerPrefs.GetInt("PlaythroughCount"); }
+	public static void IncPlaythroughCount() { PlayerPrefs.SetInt("PlaythroughCount", GetPlaythroughCount() + 1); }
+	public static int GetEnemyKillRank(Enemy.EnemyTypes type) { return PlayerPrefs.GetInt(type + "-KillRank"); }
+	public static void SetEnemyKillRank(Enemy.EnemyTypes type, int rank) { PlayerPrefs.SetInt(type + "-KillRank", rank); }
+	public static int GetTotalEnemyKillsAtCurrentKillRank(Enemy.EnemyTypes type) { return PlayerPrefs.GetInt(type + "-KillsAtKillRank"); }
+	public static void SetTotalEnemyKillsAtCurrentKillRank(Enemy.EnemyTypes type, int kills) { PlayerPrefs.SetInt(type + "-KillsAtKillRank", kills); }
+#endregion
+	
 #region inventory
 	public static int GetItemQuantity(InventoryItemTypes type, int defaultQuantity) { return PlayerPrefs.GetInt(type + "-Quantity", defaultQuantity); }
 	public static void SetItemQuantity(InventoryItemTypes type, int quantity) { PlayerPrefs.SetInt(type + "-Quantity", quantity); }

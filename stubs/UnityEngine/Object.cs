@@ -102,6 +102,7 @@ namespace UnityEngine
 		internal bool activeSelf = true;
 		internal bool inScene;
 		public Transform transform { get; private set; }
+		public GameObject gameObject { get { return this; } }
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, !Host.buildingPrefab) { }

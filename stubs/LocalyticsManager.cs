@@ -1,0 +1,12 @@
+// Stand-in for the analytics plug-in (not its code): it logs each event with its attributes.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class LocalyticsManager
+{
+	public static void OutingCompleteEvent(Dictionary<string, string> attributes)
+	{
+		Debug.Log("Analytics event Outing Complete: " + string.Join(", ", attributes.Select(a => a.Key + " = " + a.Value)));
+	}
+}
