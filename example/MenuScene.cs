@@ -17,6 +17,10 @@ public static partial class MenuScene
 			statsPage = BuildStatsPage(menu.transform, menu.rankCurrencyDisplay);
 			BuildBank(menu.transform);
 			BuildDialogSystem(menu.transform);
+			MenuSounds sounds = Add<MenuSounds>("MenuSounds", menu.transform, 0, 0);
+			sounds.equipItem = AudioClip.Create("EquipItem", 11025, 1, 44100, false);
+			sounds.purchasedItem = AudioClip.Create("PurchasedItem", 22050, 1, 44100, false);
+			menu.firstPage = statsPage.nextPage = statsPage.storePage = menu.storePage = BuildStorePage(menu.transform);
 		});
 		return menu;
 	}

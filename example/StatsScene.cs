@@ -70,6 +70,7 @@ public static partial class MenuScene
 		stats.RobotsKilled = stats.EnemyKillCounts.Sum();
 		GameStats.instance = stats;
 		PlayerStats.Instance.IncTotalNuts(stats.NutsTotal, false);
+		storePage.gameObject.SetActive(false);
 		statsPage.OpenPage();
 		return true;
 	}

@@ -47,6 +47,8 @@ public static class SaveData
 	public static void SetRentalExpiry(InventoryItemTypes type, DateTime expiry) { PlayerPrefs.SetString(type + "-RentalExpiry", expiry.Ticks.ToString()); }
 	
 	public static void SetWeaponUnlocked(string weaponName) { PlayerPrefs.SetInt(weaponName + "-Unlocked", 1); }
+	public static bool GetIsGearTutorialComplete() { return PlayerPrefs.GetInt("GearTutorialComplete") == 1; }
+	public static void SetIsGearTutorialComplete() { PlayerPrefs.SetInt("GearTutorialComplete", 1); }
 #endregion
 	
 	public static void ForceSaveToDisk()

@@ -32,6 +32,7 @@ public class StatsPage : MenuPage
 	int rankPointsProgress;
 	
 	public StatsPageFanfare fanfare;
+	public StorePage storePage;
 	bool isFanfareComplete;
 	
 	bool wasSkipButtonPressed = false;
@@ -125,6 +126,7 @@ public class StatsPage : MenuPage
 		if(currRank != origRank)
 		{
 			wasNewRankAchieved = true;
+			storePage.FlagItemUnlocks(origRank, currRank);
 		}
 		
 		OutingAnalytics(rankPoints);

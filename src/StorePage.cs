@@ -417,9 +417,6 @@ public class StorePage : MenuPage
 			if (purchaseSucceeded)
 			{
 				AudioManager.Instance.Play(MenuSounds.Instance.purchasedItem);
-				
-				// Store active gear prior to making a purchase that could alter which is active
-				SetupDefaultGear();
 		
 				// Adjust flags for unlockable items
 				if (invItem.GroupType == InventoryGroupTypes.PrimaryWeapons)
@@ -454,6 +451,9 @@ public class StorePage : MenuPage
 					
 					activeGearTimeRemaining.SetActiveGear(invItem);
 				}
+				
+				// Store active gear now that the purchase may have altered which is active
+				SetupDefaultGear();
 			
 				storeFocusItem.UpdateInfo(false);
 			
@@ -837,6 +837,11 @@ public class StorePage : MenuPage
 	// --------------------------------------------
 	private void ActiveGearExpired(InventoryItem gearItem)
 	{
+		SetupDefaultGear();
+		RevertToDefaultGear();
+		
+		listController.RefreshAllListItems();
+		storeFocusItem.UpdateInfo(false);
 	}
 	
 	// --------------------------------------------

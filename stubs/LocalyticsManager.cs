@@ -7,6 +7,16 @@ public static class LocalyticsManager
 {
 	public static void OutingCompleteEvent(Dictionary<string, string> attributes)
 	{
-		Debug.Log("Analytics event Outing Complete: " + string.Join(", ", attributes.Select(a => a.Key + " = " + a.Value)));
+		Log("Outing Complete", attributes);
+	}
+
+	public static void OpenedStorePageEvent(Dictionary<string, string> attributes)
+	{
+		Log("Opened Store Page", attributes);
+	}
+
+	static void Log(string eventName, Dictionary<string, string> attributes)
+	{
+		Debug.Log("Analytics event " + eventName + ": " + string.Join(", ", attributes.Select(a => a.Key + " = " + a.Value)));
 	}
 }

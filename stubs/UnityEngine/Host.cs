@@ -83,12 +83,13 @@ namespace UnityEngine
 			Time.realtimeSinceStartup += FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour mb in Live())
+			// What a Start enables starts in the same frame.
+			for (List<MonoBehaviour> starting; (starting = Live().Where(mb => !mb.started && mb.enabled).ToList()).Count > 0;)
 			{
-				if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
+				foreach (MonoBehaviour mb in starting)
 				{
 					mb.started = true;
-					mb.Call("Start");
+					if (mb.gameObject.activeInHierarchy) mb.Call("Start");
 				}
 			}
 			foreach (MonoBehaviour mb in Live())
