@@ -20,12 +20,10 @@ public class BankTests : GameTest, IDisposable
 		GoogleIAB.owned.Clear();
 	}
 
-	// As the store opens the bank: on screen, then Init.
 	PrimaryMenu OpenBank()
 	{
 		PrimaryMenu menu = Start();
-		MenuScene.bankView.transform.SetLocalPositionX(0);
-		MenuScene.bankView.Init();
+		Tap("Bank");
 		return menu;
 	}
 

@@ -28,7 +28,8 @@ public class StatsTests : GameTest
 		Assert.Contains("RANK: 2", Screen);
 		Assert.DoesNotContain("SKIP", Screen);
 		Tap("ContinueButton");
-		Assert.DoesNotContain("NUTS", Screen);
+		Assert.False(MenuScene.statsPage.gameObject.activeSelf);
+		Assert.Contains("WELCOME TO THE STORE", Screen);
 		Assert.Contains("Ad shown: stats screen closed", Host.Log);
 	}
 
@@ -58,7 +59,6 @@ public class StatsTests : GameTest
 		Start();
 		EndRun("120", "14");
 		Host.Run(20);
-		Tap("ContinueButton");
 		EndRun("25", "9");
 		Host.Run(20);
 		Assert.Contains("NUTS\n    25\n      BEST\n      120\n    LEVEL\n    9\n      BEST\n      14", Screen);
@@ -67,7 +67,6 @@ public class StatsTests : GameTest
 		Assert.Equal(22, PlayerStats.Instance.RankPointTowardsNextRank);
 
 		// 350 more points fill rank 2 (100) and rank 3 (200): rank 4 with 72 of 400.
-		Tap("ContinueButton");
 		EndRun("700", "15");
 		Host.Run(20);
 		Assert.Contains("RANK 4\n    [RankProgress width 0.18]\n    RANK 5", Screen);

@@ -100,7 +100,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 		internal bool inScene;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
