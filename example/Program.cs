@@ -30,7 +30,7 @@ public static class Program
 			Console.WriteLine("> " + line);
 			if (words[0] == "click")
 			{
-				if (!Host.Tap(words[1])) Console.WriteLine("(" + words[1] + " is not there to tap)");
+				if (!Host.Tap(words[1])) Console.WriteLine("(the tap did not reach " + words[1] + ")");
 				Host.Step();
 			}
 			else if (words[0] == "wait") Host.Run(float.Parse(words[1]));

@@ -11,6 +11,7 @@ public static partial class MenuScene
 		store.menuCamera = store.gameObject.AddComponent<Camera>();
 		store.playerCharacter = BuildPlayerCharacter(store.transform);
 		store.activeGearTimeRemaining = BuildTimeRemaining("ActiveGearTime", store.transform, 35, -5);
+		Text("ActiveGearLabel", store.activeGearTimeRemaining.timeTextMesh.transform, 0, 2, "ACTIVE GEAR");
 
 		store.primaryView = Obj("Categories", store.transform, 0, 0);
 		InventoryGroupTypes[] categories = { InventoryGroupTypes.PrimaryWeapons, InventoryGroupTypes.PowerWeapons, InventoryGroupTypes.Gear, InventoryGroupTypes.Powerups, InventoryGroupTypes.Bank };

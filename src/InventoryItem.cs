@@ -97,8 +97,9 @@ public class InventoryItem
 		return (currencyIsSoft ? PlayerStats.Instance.TotalNuts : PlayerStats.Instance.TotalHardCurrency) >= price;
 	}
 	
-	// Takes the price and adds one; gear is rented from now for its rental time. Fails on an owned item
-	// that can't be consumed, a locked item, or too little currency.
+	// Takes the price and adds one; an item that can't be consumed is active at once, and gear is rented
+	// from now for its rental time. Fails on an owned item that can't be consumed, a locked item, or too
+	// little currency.
 	public bool Purchase()
 	{
 		if((Quantity > 0 && !canConsume) || !IsRankUnlocked() || !IsItemRequirementUnlocked() || !DoesHaveEnoughCurrency())
@@ -111,6 +112,10 @@ public class InventoryItem
 			SaveData.SetRentalExpiry(type, DateTime.UtcNow + RentedTimeSpan);
 		}
 		Earn(1);
+		if(!canConsume)
+		{
+			Activate();
+		}
 		
 		if(currencyIsSoft)
 		{
