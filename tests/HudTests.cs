@@ -24,5 +24,8 @@ public class HudTests : GameTest
 		PlayerStats.Instance.IncreaseRankPoints(100000, false);
 		Assert.Contains("RANK: 10", Screen);
 		Assert.Equal(1f, hud.progressBarTransform.localScale.x);
+
+		Tap("HudBankButton");
+		Assert.Contains("Pocket of bonds", Screen);
 	}
 }

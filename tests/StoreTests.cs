@@ -62,6 +62,9 @@ public class StoreTests : GameTest
 		Assert.True(Item(InventoryItemTypes.SMG_1).Activated);
 		Assert.Equal(1, PlayerPrefs.GetInt("SMG_1-Unlocked"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SMG_2-Unlocked"));
+		Tap("BackButton");
+		Tap("PowerWeapons");
+		Assert.Contains("BACK\n      RPG MK1", Screen);
 	}
 
 	[Fact]
@@ -129,6 +132,9 @@ public class StoreTests : GameTest
 		Assert.Equal(400, PlayerStats.Instance.TotalNuts);
 		Assert.False(Item(InventoryItemTypes.SlideKick).Activated);
 		Assert.True(Item(InventoryItemTypes.Magnetic).Activated);
+		Tap("BackButton");
+		Tap("Gear");
+		Assert.Contains("BACK\n      MAGNETIC", Screen);
 
 		Tap("SlideKick");
 		Tap("ActivateButton");
