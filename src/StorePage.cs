@@ -417,6 +417,9 @@ public class StorePage : MenuPage
 			if (purchaseSucceeded)
 			{
 				AudioManager.Instance.Play(MenuSounds.Instance.purchasedItem);
+				
+				// Store active gear prior to making a purchase that could alter which is active
+				SetupDefaultGear();
 		
 				// Adjust flags for unlockable items
 				if (invItem.GroupType == InventoryGroupTypes.PrimaryWeapons)
@@ -451,9 +454,6 @@ public class StorePage : MenuPage
 					
 					activeGearTimeRemaining.SetActiveGear(invItem);
 				}
-				
-				// Store active gear now that the purchase may have altered which is active
-				SetupDefaultGear();
 			
 				storeFocusItem.UpdateInfo(false);
 			
