@@ -54,6 +54,7 @@ public static partial class MenuScene
 	{
 		ActiveGearTimeRemaining timer = Add<ActiveGearTimeRemaining>(name, parent, x, y);
 		timer.timeTextMesh = Text(name + "Text", timer.transform, 0, 0, string.Empty);
+		timer.timeTextMesh.gameObject.SetActive(false);
 		return timer;
 	}
 
