@@ -72,7 +72,7 @@ public class BankView : MonoBehaviour
 	
 	public void OnBondPurchase(string typeName)
 	{
-		InventoryItem pack = Packs.Find(item => item.Type.ToString() == typeName);
+		InventoryItem pack = GlobalStorage.Instance.InventoryMaster.GetGroupByType(InventoryGroupTypes.Bank).GetItemByTypeStr(typeName);
 		PlayerStats.Instance.IncTotalHardCurrency(pack.HardCurrencyAmount, true);
 	}
 	

@@ -89,7 +89,8 @@ public class InventoryItem
 	
 	public bool IsItemRequirementUnlocked()
 	{
-		return ItemRequirement == null || ItemRequirement.Quantity > 0;
+		InventoryItem requirement = ItemRequirement;
+		return requirement == null || requirement.Quantity > 0;
 	}
 	
 	public bool DoesHaveEnoughCurrency()

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,12 @@ public abstract class GameTest
 		PrimaryMenu menu = MenuScene.Build();
 		Host.Step();
 		return menu;
+	}
+
+	// A run ends with these results; the stats page opens.
+	protected static void EndRun(params string[] results)
+	{
+		Assert.True(MenuScene.Command(results.Prepend("run").ToArray()));
 	}
 
 	protected static string Screen { get { return Host.ScreenText(); } }

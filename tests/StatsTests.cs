@@ -1,16 +1,9 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class StatsTests : GameTest
 {
-	// A run ends with these results; the stats page opens.
-	static void EndRun(params string[] results)
-	{
-		Assert.True(MenuScene.Command(results.Prepend("run").ToArray()));
-	}
-
 	[Fact]
 	public void StatsPageShowsTheRunRanksUpSavesAndContinueClosesItWithAnAd()
 	{

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -196,7 +195,7 @@ public class StoreTests : GameTest
 	public void FirstVisitsGuideThePurchaseAndExplainGearOnce()
 	{
 		Start();
-		Assert.True(MenuScene.Command(new[] { "run", "0", "1" }));
+		EndRun("0", "1");
 		Host.Run(20);
 		Tap("ContinueButton");
 		Tap("DialogOk");
@@ -223,7 +222,7 @@ public class StoreTests : GameTest
 	{
 		Start();
 		Item(InventoryItemTypes.SMG_1).Activate();
-		Assert.True(MenuScene.Command(new[] { "run", "300", "1" }));
+		EndRun("300", "1");
 		Host.Run(20);
 		Tap("ContinueButton");
 		string[] alerts = { "POWER WEAPONS UNLOCKED\n      RPG MK1 UNLOCKED!", "WEAPONS UNLOCKED\n      SHOTGUN UNLOCKED!", "POWER WEAPONS UNLOCKED\n      CANNON MK1 UNLOCKED!", "WEAPONS UNLOCKED\n      LASER UNLOCKED!" };
