@@ -400,7 +400,7 @@ public class StorePage : MenuPage
 		{
 			InventoryItem activeGear = GlobalStorage.Instance.InventoryMaster.GetGroupByType(InventoryGroupTypes.Gear).GetSelectedInventoryItem();
 			
-				if (activeGear != null)
+				if (activeGear != null && invItem != inProgressPurchaseInventoryItem)
 				{
 					checkExistingGear = false;
 					
@@ -417,9 +417,6 @@ public class StorePage : MenuPage
 			if (purchaseSucceeded)
 			{
 				AudioManager.Instance.Play(MenuSounds.Instance.purchasedItem);
-				
-				// Store active gear prior to making a purchase that could alter which is active
-				SetupDefaultGear();
 		
 				// Adjust flags for unlockable items
 				if (invItem.GroupType == InventoryGroupTypes.PrimaryWeapons)
@@ -454,6 +451,9 @@ public class StorePage : MenuPage
 					
 					activeGearTimeRemaining.SetActiveGear(invItem);
 				}
+				
+				// Store active gear now that the purchase may have altered which is active
+				SetupDefaultGear();
 			
 				storeFocusItem.UpdateInfo(false);
 			
@@ -568,13 +568,12 @@ public class StorePage : MenuPage
 		
 		if (proceedWithPurchase)
 		{
-			// Other gear is disabled first so BuyItem sees no active gear and buys directly
-			// instead of asking again.
-			DisableAllOtherGear(inProgressPurchaseInventoryItem);
+			// BuyItem buys the confirmed item directly instead of asking again; other gear is
+			// disabled only once the purchase succeeds.
 			BuyItem(inProgressPurchaseInventoryItem);
-			
-			inProgressPurchaseInventoryItem = null;
 		}
+		
+		inProgressPurchaseInventoryItem = null;
 	}
 	
 	// --------------------------------------------

@@ -120,6 +120,12 @@ public class StoreTests : GameTest
 		Assert.Contains("[MenuCharacter] (IdleRegular)\n        [SlideKick]", Screen);
 
 		Tap("Gear");
+		Tap("GroundPound");
+		Tap("BuyButton");
+		Tap("DialogOk");
+		Assert.Contains("NOT ENOUGH BONDS", Screen);
+		Tap("DialogCancel");
+		Assert.True(Item(InventoryItemTypes.SlideKick).Activated);
 		Tap("Magnetic");
 		Tap("BuyButton");
 		Assert.Contains("REPLACE GEAR?", Screen);
@@ -132,6 +138,7 @@ public class StoreTests : GameTest
 		Assert.False(Item(InventoryItemTypes.SlideKick).Activated);
 		Assert.True(Item(InventoryItemTypes.Magnetic).Activated);
 		Tap("BackButton");
+		Assert.Contains("[MenuCharacter] (IdleRegular)\n        [Magnetic]\n      1:59", Screen);
 		Tap("Gear");
 		Assert.Contains("BACK\n      MAGNETIC", Screen);
 
