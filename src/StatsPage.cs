@@ -71,13 +71,13 @@ public class StatsPage : MenuPage
 		skipStatsFanfareBtn.gameObject.SetActive(true);
 		
 		//update Rank
-		int currOutingTotalNuts = SaveData.GetOutingTotalNutsRecord();
+		int recordOutingTotalNuts = SaveData.GetOutingTotalNutsRecord();
 		// Records are read before they may be overwritten below, so the fanfare can show the
 		// previous best.
-		int currOutingLvl = SaveData.GetOutingHighestLevelRecord();
+		int recordOutingLvl = SaveData.GetOutingHighestLevelRecord();
 		
-		int currOutingTotalNutsBeforeUpgrade = GameStats.instance.NutsTotal;
-		int currOutingLvlBeforeUpgrade = GameStats.instance.ProgressLevel;
+		int currOutingTotalNuts = GameStats.instance.NutsTotal;
+		int currOutingLvl = GameStats.instance.ProgressLevel;
 		
 		int origRank = PlayerStats.Instance.PlayerRank;
 		bool wasRecordOutingTotalNuts = false;
@@ -94,22 +94,22 @@ public class StatsPage : MenuPage
 		}
 		
 		//check if new records
-		if(currOutingTotalNutsBeforeUpgrade > currOutingTotalNuts)
+		if(currOutingTotalNuts > recordOutingTotalNuts)
 		{
-			SaveData.SetOutingTotalNutsRecord(currOutingTotalNutsBeforeUpgrade);	
+			SaveData.SetOutingTotalNutsRecord(currOutingTotalNuts);	
 			wasRecordOutingTotalNuts = true;
 		}
 		
-		if(currOutingLvlBeforeUpgrade > currOutingLvl)
+		if(currOutingLvl > recordOutingLvl)
 		{
-			SaveData.SetOutingHighestLevelRecord(currOutingLvlBeforeUpgrade);
+			SaveData.SetOutingHighestLevelRecord(currOutingLvl);
 			wasRecordOutingLvl = true;
 		}
 		
 		//calculate the rank points
 		int rankPoints = 0;
 		// Rank points are half of the run's nuts, truncated; for example 25 nuts gives 12 points.
-		rankPoints += (int)(currOutingTotalNutsBeforeUpgrade * 0.5f);
+		rankPoints += (int)(currOutingTotalNuts * 0.5f);
 		
 		PlayerStats.Instance.IncreaseRankPoints(rankPoints, false);
 		
@@ -144,7 +144,7 @@ public class StatsPage : MenuPage
 		// them from stacking.
 		continueBtn.OnClicked += ContinueButtonClicked;
 		skipStatsFanfareBtn.OnClicked += SkipStatsFanfareBtnClicked;
-		StartCoroutine(RunFanfare(currOutingTotalNutsBeforeUpgrade, wasRecordOutingTotalNuts, currOutingTotalNuts, currOutingLvlBeforeUpgrade, wasRecordOutingLvl, currOutingLvl, 
+		StartCoroutine(RunFanfare(currOutingTotalNuts, wasRecordOutingTotalNuts, recordOutingTotalNuts, currOutingLvl, wasRecordOutingLvl, recordOutingLvl, 
 			origRank, origPercentTowardsNextRank, currRank, currPercentTowardsNextRank, lastRank, rankPoints));
 		
 	}
