@@ -198,9 +198,8 @@ public class StatsPage : MenuPage
 	
 		if(Platforms.IsMobile)
 		{
-			bool wasAdShown = false;
 			// Ads are limited to one per adShowInterval seconds of real time since startup.
-			if(!wasAdShown && Time.realtimeSinceStartup - lastAdShowTime > adShowInterval)
+			if(Time.realtimeSinceStartup - lastAdShowTime > adShowInterval)
 			{
 				Debug.Log("Show Playhaven thing when stats screen is closed");
 				if(AdManager.Instance)

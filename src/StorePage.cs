@@ -319,7 +319,6 @@ public class StorePage : MenuPage
 			storeFocusItem.transform.SetLocalPositionX(storeFocusItemOriginalLocalX);
 	
 			// Update store focus item
-			ListItemController listItemController = controller.GetListItemControllerFromMenuButton(controller.CurrSelectedListItem);
 			StoreListItemController storeListItemController = controller.GetListItemControllerFromMenuButton(controller.CurrSelectedListItem) as StoreListItemController;
 			
 			if (storeListItemController != null)
