@@ -126,7 +126,7 @@ public class GeneralData : MonoBehaviour {
 			}
 		}
 		
-		return Mathf.Clamp((float)(lvl-1)/(float)lvls[total],0f,1f);
+		return Mathf.Clamp((float)(lvl-1)/lvls[total],0f,1f);
 	}
 	
 	public int ConvertTotalDifficultyToZoneSpecificDifficulty(int totalDifficulty){

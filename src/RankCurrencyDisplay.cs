@@ -97,7 +97,7 @@ public class RankCurrencyDisplay : MonoBehaviour
 		// instead of dividing by zero.
 		if(totalRankPointRequired > 0)
 		{
-			float percentComplete = (float)PlayerStats.Instance.RankPointTowardsNextRank / totalRankPointRequired;
+			float percentComplete = PlayerStats.Instance.RankPointTowardsNextRank / totalRankPointRequired;
 			progressBarTransform.localScale = new Vector3(percentComplete,1,1);
 		}
 		else

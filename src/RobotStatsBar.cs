@@ -46,7 +46,7 @@ public class RobotStatsBar : MonoBehaviour
 		if(enemyKillRank < enemyInfoObj.killsPerRewardRank.Length)
 		{
 			numOfKillsToCompleteRank = enemyInfoObj.killsPerRewardRank[enemyKillRank];
-			ManualSetInfo((float)totalEnemyKillsAtCurrentKillRank / (float)numOfKillsToCompleteRank, totalEnemyKillsAtCurrentKillRank + "/" + numOfKillsToCompleteRank, string.Empty + enemyInfoObj.rewardsPerRewardRank[enemyKillRank].value);
+			ManualSetInfo((float)totalEnemyKillsAtCurrentKillRank / numOfKillsToCompleteRank, totalEnemyKillsAtCurrentKillRank + "/" + numOfKillsToCompleteRank, string.Empty + enemyInfoObj.rewardsPerRewardRank[enemyKillRank].value);
 		}
 		else
 		{
@@ -124,7 +124,7 @@ public class RobotStatsBar : MonoBehaviour
 			//animate the remainder bar
 			if(enemyKillRank < enemyInfoObj.killsPerRewardRank.Length)
 			{
-				yield return StartCoroutine(SetPercentComplete((float)totalEnemyKillsAtCurrentKillRank/(float)numOfKillsToCompleteRank));
+				yield return StartCoroutine(SetPercentComplete((float)totalEnemyKillsAtCurrentKillRank/numOfKillsToCompleteRank));
 				AudioManager.Instance.Play(statsPageFanfare.robotBarAppear);
 			}
 			else
