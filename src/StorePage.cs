@@ -611,28 +611,28 @@ public class StorePage : MenuPage
 			{
 				// Slot indices must match PlayerCharacter.AttachTypes, because RevertToDefaultGear
 				// casts the index to that enum.
-				defaultEquipment[2] = invItem;	// Special case, slide has no jet pack/hover back equiped
+				defaultEquipment[(int)PlayerCharacter.AttachTypes.Feet] = invItem;	// Special case, slide has no jet pack/hover back equiped
 			}
 			// Jet Pack/Hover back Slots
 			else if (invItem.Type == InventoryItemTypes.GroundPound)
 			{
-				defaultEquipment[0] = invItem;
+				defaultEquipment[(int)PlayerCharacter.AttachTypes.Back] = invItem;
 			}
 			else if (invItem.Type == InventoryItemTypes.Diamonds)
 			{
-				defaultEquipment[0] = invItem;
+				defaultEquipment[(int)PlayerCharacter.AttachTypes.Back] = invItem;
 			}
 			else if (invItem.Type == InventoryItemTypes.Magnetic)
 			{
-				defaultEquipment[0] = invItem;
+				defaultEquipment[(int)PlayerCharacter.AttachTypes.Back] = invItem;
 			}
 			else if (invItem.Type == InventoryItemTypes.MajorTom)
 			{
-				defaultEquipment[0] = invItem;
+				defaultEquipment[(int)PlayerCharacter.AttachTypes.Back] = invItem;
 			}
 			else if (invItem.Type == InventoryItemTypes.Hermes)
 			{
-				defaultEquipment[0] = invItem;
+				defaultEquipment[(int)PlayerCharacter.AttachTypes.Back] = invItem;
 			}
 			// Don't throw an error here since, this will throw an error for otherwise working code
 			else
